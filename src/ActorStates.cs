@@ -1,0 +1,13 @@
+/// <summary>
+/// Character states.
+/// </summary>
+public enum ActorStates {
+	idle,
+	run,
+	jump,
+	fall,
+	wall,
+	bow,
+	roll,
+	climb
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(Dropdown))]
+public class DropdownQuality : MonoBehaviour
+{
+	static UnityEngine.Events.UnityAction<int> q;
+
+	void Start() {
+		ButtonSfx.tMute = 0.1f;
+		UISettings.addResetListener(gameObject, reset);
+		LocalizationManager.onUpdateLanguage.AddListener(changeLanguage);
+		Dropdown d = GetComponent<Dropdown>();
+		if (d && VideoSettings.singleton) {
+			d.options = getQualityNames();
+			// value is assigned before the listener is added, so opening the menu does not reapply
+			// quality.
+			d.value = VideoSettings.getQualityId();
+			d.onValueChanged.AddListener(VideoSettings.setQuality);
+		}
+	}
+
+	public void OnDestroy() {
+		LocalizationManager.onUpdateLanguage.RemoveListener(changeLanguage);
+	}
+
+	public void reset() {
+		Dropdown x = GetComponent<Dropdown>();
+		// Selecting 0 fires VideoSettings.setQuality through the listener.
+		if (x) x.value = 0;
+	}
+
+	List<Dropdown.OptionData> getQualityNames() {
+		List<Dropdown.OptionData> names = new List<Dropdown.OptionData>();
+		string[] names2 = VideoSettings.getQualityNames();
+		foreach (string name in names2) {
+			// Quality names are used as localization keys.
+			names.Add(new Dropdown.OptionData(LocalizationManager.getLocalizedValue(name)));
+		}
+		return names;
+	}
+
+	void changeLanguage() {
+		Dropdown b = GetComponent<Dropdown>();
+		if (b) b.options = getQualityNames();
+	}
+}

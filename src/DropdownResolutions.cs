@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(Dropdown))]
+public class DropdownResolutions : MonoBehaviour
+{
+	void Start() {
+		ButtonSfx.tMute = 0.1f;
+		UISettings.addResetListener(gameObject, reset);
+
+		Dropdown d = GetComponent<Dropdown>();
+		if (d && VideoSettings.singleton) {
+			d.options = getResolutionsNames();
+			d.value = VideoSettings.getScreenResolutionId();
+			d.onValueChanged.AddListener(setResolution);
+		}
+	}
+
+	void setResolution(int i) {
+		VideoSettings.setResolution(i);
+	}
+
+	public void reset() {
+		Dropdown x = GetComponent<Dropdown>();
+		if (x && VideoSettings.singleton) {
+			// A negative result falls back to the last option.
+			int i = VideoSettings.resetResolution();
+			if (i >= 0) {
+				x.value = i;
+			} else {
+				x.value = x.options.Count-1;
+			}
+		}
+	}
+
+	public static List<Dropdown.OptionData> getResolutionsNames() {
+		List<Dropdown.OptionData> names = new List<Dropdown.OptionData>();
+		// Option order follows getResolutions, so an index can pass straight to setResolution.
+		foreach(Resolution reso in VideoSettings.getResolutions) {
+			names.Add(new Dropdown.OptionData(reso.width + " x " + reso.height));
+		}
+		return names;
+	}
+}

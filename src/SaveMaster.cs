@@ -1,0 +1,75 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+[System.Serializable]
+public class SaveSlot : SaveInfoBase
+{
+	public int slotId;
+	public Level[] normalLevels = new Level[26];
+
+	public override string saveName()
+	{
+		return "save";
+	}
+}
+
+public class SaveMaster : MonoBehaviour
+{
+	public static int currentLevel = 0;
+
+	static SaveSlot _saveSlot;
+	/// <summary>
+	/// Creates an empty slot without reading storage. After that, load() no longer reads slot 0.
+	/// </summary>
+	public static SaveSlot saveSlot {
+		get {
+			if(_saveSlot == null) {
+				_saveSlot = new SaveSlot();
+			}
+			return _saveSlot;
+		}
+	}
+
+	public void Start() {
+
+	}
+
+	public void load() {
+		if (_saveSlot == null) {
+			_saveSlot = SaveGame<SaveSlot>.load();
+		}
+	}
+
+	public static void save() {
+		// _saveSlot must be set first.
+		SaveGame<SaveSlot>.save(_saveSlot, _saveSlot.slotId);
+	}
+
+	public static string getLevelName(int i) {
+		// 65 is 'A', so index 0 gives "mapA" and 25 gives "mapZ".
+		return "map" + (char)(65 + i);
+	}
+
+	/// <summary>
+	/// Returns the first level with status 0, or the last index when all have a status.
+	/// </summary>
+	public static int getUnlockedLevel() {
+		for (int i = 0; i < saveSlot.normalLevels.Length; i++) {
+			if (saveSlot.normalLevels[i].status == 0) {
+				return i;
+			}
+		}
+		return saveSlot.normalLevels.Length-1;
+	}
+
+	public static void loadNextLevel(int caps) {
+		// Only a better caps count is kept. 3 or more sets status 2, otherwise 1. Progress is not
+		// written to storage here.
+		if (caps > saveSlot.normalLevels[currentLevel].caps) {
+			saveSlot.normalLevels[currentLevel].caps = caps;
+		}
+		saveSlot.normalLevels[currentLevel].status = saveSlot.normalLevels[currentLevel].caps >= 3 ? 2 : 1;
+		currentLevel++;
+		SceneManager.LoadScene(getLevelName(currentLevel));
+	}
+}
