@@ -13,6 +13,7 @@ public enum QualityVideoSettings {
 public enum TypeBox {
 
 	coin,
+	normal = coin,
 	heart,
 	explosive,
 	treasure

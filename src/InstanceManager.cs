@@ -24,6 +24,15 @@ public class InstanceManager : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// Editor action: reads the map file of mapLoader and builds it.
+	/// </summary>
+	[ContextMenu("Load map")]
+	public void loadMap() {
+		map = mapLoader.loadMap();
+		instantiateMap();
+	}
+	
+	/// <summary>
 	/// Links tilesets to sprite sets, clears the previous build, then creates the objects and then
 	/// the layers with their tiles.
 	/// </summary>

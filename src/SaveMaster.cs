@@ -31,7 +31,7 @@ public class SaveMaster : MonoBehaviour
 	}
 
 	public void Start() {
-
+		load();
 	}
 
 	public void load() {
@@ -41,8 +41,8 @@ public class SaveMaster : MonoBehaviour
 	}
 
 	public static void save() {
-		// _saveSlot must be set first.
-		SaveGame<SaveSlot>.save(_saveSlot, _saveSlot.slotId);
+		// Without a load, saveSlot starts a new slot and that is written.
+		SaveGame<SaveSlot>.save(saveSlot, saveSlot.slotId);
 	}
 
 	public static string getLevelName(int i) {
@@ -63,13 +63,14 @@ public class SaveMaster : MonoBehaviour
 	}
 
 	public static void loadNextLevel(int caps) {
-		// Only a better caps count is kept. 3 or more sets status 2, otherwise 1. Progress is not
-		// written to storage here.
+		// Only a better caps count is kept. 3 or more sets status 2, otherwise 1. Progress is
+		// written to storage before the next scene loads.
 		if (caps > saveSlot.normalLevels[currentLevel].caps) {
 			saveSlot.normalLevels[currentLevel].caps = caps;
 		}
 		saveSlot.normalLevels[currentLevel].status = saveSlot.normalLevels[currentLevel].caps >= 3 ? 2 : 1;
 		currentLevel++;
+		save();
 		SceneManager.LoadScene(getLevelName(currentLevel));
 	}
 }
