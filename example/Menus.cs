@@ -81,6 +81,7 @@ public static class Menus {
             (b._on, b.off, b.locked) = (gen.on[0], gen.off[0], new Sprite { name = "locked" });
         });
         Build.menu(gen, "Gerar");
+        levels.firstSelected = first;
         button(levels, "back").gameObject.AddComponent<ButtonBack>();
         menu(levels, s);
 

@@ -16,7 +16,7 @@ public static class Program {
         Host.register("menu", Menus.title);
         foreach (var map in Directory.GetFiles(Application.dataPath + "/Maps", "map?.tmx")) {
             var path = map;
-            Host.register(Path.GetFileNameWithoutExtension(map), () => Level.scene(path));
+            Host.register(Path.GetFileNameWithoutExtension(map), () => LevelScene.scene(path));
         }
     }
 
@@ -46,11 +46,11 @@ public static class Program {
     }
 
     public static string levelState() {
-        var p = Level.boy;
+        var p = LevelScene.boy;
         if (!p) return "scene " + Host.sceneName;
         var info = p.anim.GetCurrentAnimatorStateInfo(0);
         var state = new[] { "idle", "run", "jump", "fall", "wall", "bow", "roll", "climb", "die" }.FirstOrDefault(info.IsName);
-        return $"scene {Host.sceneName} pos {p.transform.position} state {state} hp {p.status.hp} coins {Level.hud.textCoins.text} caps {((StatusHud)p.status).numCaps}";
+        return $"scene {Host.sceneName} pos {p.transform.position} state {state} hp {p.status.hp} coins {LevelScene.hud.textCoins.text} caps {((StatusHud)p.status).numCaps}";
     }
 
     public static string menuState() {
@@ -61,7 +61,7 @@ public static class Program {
     }
 
     static string MenuManagerOptions() {
-        var live = EventSystem.current?.GetComponentsInChildren<UISettings>(true).FirstOrDefault();
+        var live = EventSystem.current?.GetComponentsInChildren<UISettings>().FirstOrDefault();
         if (!live) return null;
         return string.Join(", ", live.GetComponentsInChildren<Selectable>(true).Select(c =>
             c.name + "=" + (c is Dropdown d ? d.captionText.text : c is Slider sl ? sl.value.ToString() : c is Toggle t ? t.isOn.ToString() : "")).Where(x => !x.EndsWith("=")));
@@ -77,7 +77,7 @@ public static class Program {
         if (args[0] == "editor") return Editor.run(args[1]);
         string prefs = null;
         if (args[0] == "level") {
-            Host.register("level", () => Level.scene(Path.GetFullPath(args[1])));
+            Host.register("level", () => LevelScene.scene(Path.GetFullPath(args[1])));
             Host.load("level");
         } else Host.load("splash");
         var keys = args[args.Length - 1];
@@ -85,7 +85,7 @@ public static class Program {
         foreach (var token in keys.Split(' ', StringSplitOptions.RemoveEmptyEntries)) {
             int from = Host.log.Count;
             play(token);
-            Console.WriteLine(token + ": " + (Level.boy && Host.sceneName != "menu" ? levelState() : menuState()));
+            Console.WriteLine(token + ": " + (LevelScene.boy && Host.sceneName != "menu" ? levelState() : menuState()));
             foreach (var line in Host.log.Skip(from)) Console.WriteLine("  " + line);
             var now = PlayerPrefs.GetString("settings0", null);
             if (now != prefs && now != null) Console.WriteLine("  PlayerPrefs settings0 = " + now);

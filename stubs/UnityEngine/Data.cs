@@ -107,6 +107,7 @@ namespace UnityEngine {
     /// <summary>Public and [SerializeField] fields, no properties, as the engine's JSON does.</summary>
     public static class JsonUtility {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions {
+            Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
             TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { fieldsOnly } } };
 
         static void fieldsOnly(JsonTypeInfo info) {

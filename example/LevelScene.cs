@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using static Build;
 
 /// <summary>The level scene: camera, assets, the player, the map built from a .tmx, the pause menu.</summary>
-public static class Level {
+public static class LevelScene {
     public const int solid = 8, player = 9, feet = 10, water = 11, ice = 12, ladder = 13, mushroom = 14, door = 15,
         item = 16, enemy = 17, hit = 18, view = 19, hide = 20, drop = 21;
 
@@ -289,7 +289,7 @@ public static class Level {
         table.onLayers = new MonoBehaviour[] { hider };
         table.onTiles = tiles.ToArray();
         var tilesets = asset<TilesetData>("tilesetData");
-        tilesets.tilesets = new[] { new TilesetSprite { source = "tiles.png", sprites = Level.tiles } };
+        tilesets.tilesets = new[] { new TilesetSprite { source = "tiles.png", sprites = LevelScene.tiles } };
         manager = add<InstanceManager>(mapGo, m => { m.instanceMap = level; m.player = boy.GetComponent<InstanceTile>(); m.tilesetTable = tilesets; m.instanceTable = table; });
         menu(manager, "Load map");
     }
