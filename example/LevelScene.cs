@@ -173,11 +173,11 @@ public static class LevelScene {
         var e = prefab<InstanceEnemie>(tileName, tileName, enemy, "enemy", center);
         pawn = e.gameObject.AddComponent<T>();
         var p = pawn;
-        box(e.gameObject, 0.4f, 0.3f);
+        box(e.gameObject, 0.4f, 0.3f, 0, 0.15f);
         p.status = add<Status>(e.gameObject, s => { s.maxHp = hp; s.callback = p; s.render = e.GetComponent<SpriteRenderer>(); });
         add<GetHit>(e.gameObject, g => g.callback = p.status);
         var setHit = obj("setHit", e.transform, layer: hit);
-        box(setHit, 0.4f, 0.3f, trigger: true);
+        box(setHit, 0.4f, 0.3f, 0, 0.15f, true);
         add<SetHit>(setHit, s => s.pawn = p);
         p.cols = add<Colliders>(e.gameObject, c => {
             c.rigb = body(e.gameObject);
@@ -226,7 +226,7 @@ public static class LevelScene {
         var stepCols = foe<SlimeStep>("slimeStep", out var step, 2);
         step.alert = obj("alert", step.transform);
         stepCols.wall = sensor(step.gameObject, "wall", feet, 0.05f, -0.25f, 0.15f, step, 1 << solid);
-        stepCols.hole = sensor(step.gameObject, "hole", feet, 0.05f, -0.3f, -0.05f, step, 1 << solid);
+        stepCols.hole = sensor(step.gameObject, "hole", feet, 0.08f, -0.3f, 0, step, 1 << solid);
         tiles.Add(step.GetComponent<InstanceEnemie>());
 
         var jumpCols = foe<SlimeJump>("slimeJump", out var jumper, 2);
@@ -235,9 +235,9 @@ public static class LevelScene {
         jumper.status.render.flipY = true;
         jumper.alert = obj("alert", jumper.transform);
         jumper.prefSplash = splashAnim();
-        jumpCols.jump = sensor(jumper.gameObject, "ground", feet, 0.1f, 0, -0.15f, jumper, 1 << solid);
-        jumpCols.wall = sensor(jumper.gameObject, "wall", feet, 0.05f, -0.25f, 0, jumper, 1 << solid);
-        jumpCols.hole = sensor(jumper.gameObject, "hole", feet, 0.05f, -0.3f, -0.2f, jumper, 1 << solid);
+        jumpCols.jump = sensor(jumper.gameObject, "ground", feet, 0.1f, 0, 0, jumper, 1 << solid);
+        jumpCols.wall = sensor(jumper.gameObject, "wall", feet, 0.05f, -0.25f, 0.15f, jumper, 1 << solid);
+        jumpCols.hole = sensor(jumper.gameObject, "hole", feet, 0.08f, -0.3f, 0, jumper, 1 << solid);
         jumpCols.awake = sensor(jumper.gameObject, "awake", view, 3, 0, 0, jumper, (1 << player) | (1 << solid));
         jumpCols.view.gameObject.SetActive(false);
         tiles.Add(jumper.GetComponent<InstanceEnemie>());

@@ -88,7 +88,7 @@ public static class Program {
             Console.WriteLine(token + ": " + (LevelScene.boy && Host.sceneName != "menu" ? levelState() : menuState()));
             foreach (var line in Host.log.Skip(from)) Console.WriteLine("  " + line);
             var now = PlayerPrefs.GetString("settings0", null);
-            if (now != prefs && now != null) Console.WriteLine("  PlayerPrefs settings0 = " + now);
+            if (now != prefs && now != null && args[0] == "menu") Console.WriteLine("  PlayerPrefs settings0 = " + now);
             prefs = now;
             if (Host.quit) break;
         }
