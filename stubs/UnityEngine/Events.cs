@@ -17,7 +17,7 @@ namespace UnityEngine.Events {
         internal UnityEventBase cloneWith(Func<object, object> remap) {
             var copy = (UnityEventBase)Activator.CreateInstance(GetType());
             foreach (var (d, arg) in persistent)
-                copy.persistent.Add((remap(d.Target) is Object t && t != d.Target ? Delegate.CreateDelegate(d.GetType(), t, d.Method) : d, (Object)remap(arg)));
+                copy.persistent.Add((remap(d.Target) is Object t && !ReferenceEquals(t, d.Target) ? Delegate.CreateDelegate(d.GetType(), t, d.Method) : d, (Object)remap(arg)));
             return copy;
         }
 
