@@ -50,12 +50,15 @@ public static class Program {
         if (!p) return "scene " + Host.sceneName;
         var info = p.anim.GetCurrentAnimatorStateInfo(0);
         var state = new[] { "idle", "run", "jump", "fall", "wall", "bow", "roll", "climb", "die" }.FirstOrDefault(info.IsName);
-        return $"scene {Host.sceneName} pos {p.transform.position} state {state} hp {p.status.hp} coins {LevelScene.hud.textCoins.text} caps {((StatusHud)p.status).numCaps}";
+        return $"scene {Host.sceneName} pos {p.transform.position} state {state} hp {p.status.hp} coins {LevelScene.hud.textCoins.text} caps {((StatusHud)p.status).numCaps}"
+            + $" camera {p.camera.transform.position}" + (Time.timeScale == 0 ? " paused" : "");
     }
 
     public static string menuState() {
         var sel = EventSystem.current ? EventSystem.current.currentSelectedGameObject : null;
         var s = "scene " + Host.sceneName + " selected " + (sel ? sel.name + " \"" + sel.GetComponentInChildren<Text>()?.text + "\"" : "none");
+        var level = sel ? sel.GetComponent<ButtonLevel>() : null;
+        if (level) s += " shows " + level.image.sprite.name + (level.star.gameObject.activeSelf ? " with star" : "");
         var o = Menus.options ? MenuManagerOptions() : null;
         return o == null ? s : s + "\n  options " + o;
     }

@@ -24,15 +24,10 @@ namespace UnityEngine {
 
         /// <summary>What the stand-in logged (messages, sounds, scene loads), oldest first.</summary>
         public static List<string> log = new List<string>();
-        /// <summary>Also writes each logged line to the console.</summary>
-        public static bool echo;
         public static bool quit;
         public static string sceneName = "";
 
-        internal static void write(string line) {
-            log.Add(line);
-            if (echo) Console.WriteLine(line);
-        }
+        internal static void write(string line) { log.Add(line); }
 
         /// <summary>Registers the builder that makes the scene of that name.</summary>
         public static void register(string scene, Action builder) { scenes[scene] = builder; }
