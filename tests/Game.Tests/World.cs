@@ -21,6 +21,8 @@ public abstract class World : IDisposable {
         set(typeof(GameMaster), "singleton", null);
         SaveMaster.currentLevel = 0;
         InputManager.opControler = 0;
+        Screen.SetResolution(1280, 720, true);
+        QualitySettings.SetQualityLevel(0);
         Program.register();
     }
 
