@@ -59,11 +59,11 @@ public static class Program {
         var s = "scene " + Host.sceneName + " selected " + (sel ? sel.name + " \"" + sel.GetComponentInChildren<Text>()?.text + "\"" : "none");
         var level = sel ? sel.GetComponent<ButtonLevel>() : null;
         if (level) s += " shows " + level.image.sprite.name + (level.star.gameObject.activeSelf ? " with star" : "");
-        var o = Menus.options ? MenuManagerOptions() : null;
+        var o = Menus.options ? optionValues() : null;
         return o == null ? s : s + "\n  options " + o;
     }
 
-    static string MenuManagerOptions() {
+    static string optionValues() {
         var live = EventSystem.current?.GetComponentsInChildren<UISettings>().FirstOrDefault();
         if (!live) return null;
         return string.Join(", ", live.GetComponentsInChildren<Selectable>(true).Select(c =>

@@ -41,8 +41,8 @@ public class SaveMaster : MonoBehaviour
 	}
 
 	public static void save() {
-		// Without a load, saveSlot starts a new slot and that is written.
-		SaveGame<SaveSlot>.save(saveSlot, saveSlot.slotId);
+		// _saveSlot must be set first.
+		SaveGame<SaveSlot>.save(_saveSlot, _saveSlot.slotId);
 	}
 
 	public static string getLevelName(int i) {

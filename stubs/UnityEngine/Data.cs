@@ -20,7 +20,6 @@ namespace UnityEngine {
     public class Material : Object {
         Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
         public void SetVector(string name, Vector4 value) { vectors[name] = value; }
-        public Vector4 GetVector(string name) => vectors.TryGetValue(name, out var v) ? v : Vector4.zero;
     }
 
     public class Renderer : Behaviour {
@@ -38,7 +37,6 @@ namespace UnityEngine {
     }
 
     public class Camera : Behaviour {
-        public bool orthographic = true;
         public float orthographicSize = 5;
     }
 

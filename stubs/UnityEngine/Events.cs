@@ -28,7 +28,6 @@ namespace UnityEngine.Events {
 
         /// <summary>A scene's call with an object argument, such as a GameObject of the same prefab.</summary>
         public void AddPersistentListener<T>(UnityAction<T> call, T argument) where T : Object { persistent.Add((call, argument)); }
-        public void RemoveAllListeners() { runtime.Clear(); }
     }
 
     [Serializable]

@@ -157,8 +157,6 @@ namespace UnityEngine {
         public bool IsInvoking() => Host.invokes.Any(c => c.target == this);
         public bool IsInvoking(string methodName) => Host.invokes.Any(c => c.target == this && c.method == methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => Host.startCoroutine(this, routine);
-        public void StopAllCoroutines() => Host.coroutines.RemoveAll(c => c.owner == this);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Coroutine {
@@ -167,7 +165,7 @@ namespace UnityEngine {
     }
     public class WaitForEndOfFrame { }
 
-    public class Transform : Component, IEnumerable {
+    public class Transform : Component {
         [SerializeField] Vector3 m_LocalPosition;
         [SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
         [SerializeField] Vector3 m_LocalScale = Vector3.one;
@@ -185,7 +183,6 @@ namespace UnityEngine {
         }
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
         public Vector3 lossyScale => _parent == null ? m_LocalScale : Vector3.Scale(_parent.lossyScale, m_LocalScale);
@@ -199,8 +196,6 @@ namespace UnityEngine {
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         static Quaternion inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
         static Vector3 safeDiv(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
@@ -211,7 +206,6 @@ namespace UnityEngine {
         public Transform root => _parent == null ? this : _parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p, bool worldPositionStays = true) {
             Vector3 pos = position, scale = lossyScale;
@@ -230,6 +224,5 @@ namespace UnityEngine {
     public class RectTransform : Transform {
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Vector2 sizeDelta;
     }
 }

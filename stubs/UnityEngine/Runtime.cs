@@ -7,23 +7,18 @@ namespace UnityEngine {
     public static class Time {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float fixedDeltaTime => deltaTime;
         public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float timeScale = 1;
-        public static int frameCount { get; private set; }
 
         internal static void advance(float dt) {
-            unscaledDeltaTime = dt;
             unscaledTime += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
-            frameCount++;
         }
-        internal static void reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; timeScale = 1; frameCount = 0; }
+        internal static void reset() { time = deltaTime = unscaledTime = 0; timeScale = 1; }
     }
 
-    public enum KeyCode { None, Space, Escape, Return, UpArrow, DownArrow, LeftArrow, RightArrow }
+    public enum KeyCode { None, Space }
 
     /// <summary>The host sets which buttons, keys and axes are held before each frame.</summary>
     public static class Input {
@@ -38,11 +33,9 @@ namespace UnityEngine {
         static float get(Dictionary<string, float> d, string name) => d.TryGetValue(name, out var v) ? v : 0;
         public static bool GetButton(string name) => get(axes, name) != 0;
         public static bool GetButtonDown(string name) => get(axes, name) != 0 && get(last, name) == 0;
-        public static bool GetButtonUp(string name) => get(axes, name) == 0 && get(last, name) != 0;
         public static float GetAxis(string name) => get(axes, name);
         public static float GetAxisRaw(string name) => get(axes, name);
         public static bool GetKeyDown(KeyCode key) => GetButtonDown(key.ToString());
-        public static bool GetKey(KeyCode key) => GetButton(key.ToString());
         public static bool anyKeyDown { get { foreach (var k in axes.Keys) if (get(last, k) == 0) return true; return false; } }
         public static string[] GetJoystickNames() => joystickNames;
     }
@@ -54,8 +47,7 @@ namespace UnityEngine {
         public static void LogException(Exception e) => Host.write("Exception: " + e);
     }
 
-    public enum SystemLanguage { English, Portuguese, Spanish, French, German, Unknown }
-    public enum RuntimePlatform { LinuxPlayer }
+    public enum SystemLanguage { English, Portuguese, Spanish }
 
     public static class Application {
         /// <summary>The output folder of the running program.</summary>
@@ -63,7 +55,6 @@ namespace UnityEngine {
         public static string streamingAssetsPath => dataPath + "/StreamingAssets";
         public static string persistentDataPath => dataPath;
         public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string loadedLevelName => Host.sceneName;
         public static void Quit() { Host.write("[quit]"); Host.quit = true; }
 
@@ -76,11 +67,8 @@ namespace UnityEngine {
 }
 
 namespace UnityEngine.SceneManagement {
-    public struct Scene { public string name; }
-
     public static class SceneManager {
         /// <summary>Loads at the end of the frame: the host's builder for that name makes the scene.</summary>
         public static void LoadScene(string name) => Host.requestScene(name);
-        public static Scene GetActiveScene() => new Scene { name = Host.sceneName };
     }
 }

@@ -9,14 +9,12 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI {
     [Serializable]
     public struct ColorBlock {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
+        public Color normalColor, highlightedColor;
+        public float colorMultiplier;
     }
 
     [Serializable]
-    public struct SpriteState {
-        public Sprite highlightedSprite, pressedSprite, disabledSprite;
-    }
+    public struct SpriteState { }
 
     public class Graphic : Behaviour {
         public Color color = Color.white;
