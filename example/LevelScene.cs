@@ -23,7 +23,7 @@ public static class LevelScene {
 
     /// <summary>Which layers meet: each sensor sits on the layer of what it checks.</summary>
     public static void layers() {
-        var pairs = new HashSet<(int, int)> { (solid, player), (solid, feet), (solid, enemy), (solid, drop), (water, water), (ice, ice),
+        var pairs = new HashSet<(int, int)> { (solid, solid), (solid, player), (solid, feet), (solid, enemy), (solid, drop), (water, water), (ice, ice),
             (ladder, ladder), (mushroom, mushroom), (door, door), (item, player), (hit, player), (view, player), (hide, player) };
         for (int a = 0; a < 32; a++)
             for (int b = a; b < 32; b++)
@@ -33,6 +33,7 @@ public static class LevelScene {
 
     public static void scene(string mapPath) {
         layers();
+        Menus.masters();
         var sfx = asset<AssetsTable>("assets");
         sfx._sfxCoin = clips("coin")[0];
         sfx._sfxArrow = clips("arrow");
@@ -50,6 +51,9 @@ public static class LevelScene {
 
         boy = makePlayer(splashAnim);
         makeMap(mapPath);
+        var map = manager.mapLoader.map;
+        var bounds = boy.camera.GetComponent<CameraBG>().boxOffset;
+        (bounds.size, bounds.offset) = (new Vector2(map.width, map.height) / 2, new Vector2(map.width, -map.height) / 4);
         var style = Menus.style();
         var pause = Host.asset(obj("pause")).AddComponent<Menu>();
         Menus.button(pause, "resume", b => b.onClick.AddPersistentListener(pause.unPause));
@@ -57,8 +61,6 @@ public static class LevelScene {
         Menus.menu(pause, style);
         pause.firstSelected = pause.transform.GetChild(0).gameObject;
         pause.onEnable.AddPersistentListener(pause.pause);
-        var scale = add<ObjScale>(pause.gameObject, s => s.time = s.timeDisable = 0.2f);
-        pause.onEnable.AddPersistentListener(scale.play);
         Menus.ui(null, pause);
     }
 
@@ -127,7 +129,7 @@ public static class LevelScene {
         anim.addState("bow", 0.3f, false, ScriptableObject.CreateInstance<StateBow>());
         anim.addEvent("bow", 0.1f, "fire_stBow");
         anim.addEvent("bow", 0.3f, "play_stMove");
-        anim.addState("roll", 0.4f, false, ScriptableObject.CreateInstance<StateRoll>());
+        anim.addState("roll", 0.4f, true, ScriptableObject.CreateInstance<StateRoll>());
         anim.addEvent("roll", 0.4f, "play_stMove");
         anim.addState("climb", 0.5f, true, ScriptableObject.CreateInstance<StateClimb>());
         anim.addState("die", 1, false);
@@ -150,15 +152,16 @@ public static class LevelScene {
         p.camera = add<Camera>(camGo);
         add<CameraFollow>(camGo, c => { c.target = go.transform; c.distance = 10; c.offset = new Vector3(0, 0.5f, 0); });
         var bg = obj("bgCamera", camGo.transform);
-        var bounds = box(obj("levelBounds"), 30, 7, 15, -3.5f, true);
+        var bounds = box(obj("levelBounds"), 1, 1, trigger: true);
         add<CameraBG>(camGo, c => { c.boxOffset = bounds; c.posCamera = bg.transform; });
         add<Zoom>(camGo, z => z.vCamera = new[] { p.camera, add<Camera>(bg) });
         return p;
     }
 
-    static T prefab<T>(string name, string tileName, int layer, string tag, Vector3 offset) where T : MonoBehaviour {
+    /// <summary>A tile's prefab; with child set, its sprite is on a child object of its own.</summary>
+    static T prefab<T>(string name, string tileName, int layer, string tag, Vector3 offset, bool child = false) where T : MonoBehaviour {
         var go = Host.asset(obj(name, layer: layer, tag: tag));
-        sprite(go, tileName == null ? null : tile(tileName));
+        sprite(child ? obj("sprite", go.transform) : go, tileName == null ? null : tile(tileName));
         var t = go.AddComponent<T>();
         var f = typeof(T).GetField("tile");
         f?.SetValue(t, tile(tileName));
@@ -170,11 +173,11 @@ public static class LevelScene {
 
     /// <summary>An enemy: body, status, hurtbox and the sensors its script reads.</summary>
     static Colliders foe<T>(string tileName, out T pawn, int hp) where T : Pawn {
-        var e = prefab<InstanceEnemie>(tileName, tileName, enemy, "enemy", center);
+        var e = prefab<InstanceEnemie>(tileName, tileName, enemy, "enemy", center, true);
         pawn = e.gameObject.AddComponent<T>();
         var p = pawn;
         box(e.gameObject, 0.4f, 0.3f, 0, 0.15f);
-        p.status = add<Status>(e.gameObject, s => { s.maxHp = hp; s.callback = p; s.render = e.GetComponent<SpriteRenderer>(); });
+        p.status = add<Status>(e.gameObject, s => { s.maxHp = hp; s.callback = p; s.render = e.GetComponentInChildren<SpriteRenderer>(); });
         add<GetHit>(e.gameObject, g => g.callback = p.status);
         var setHit = obj("setHit", e.transform, layer: hit);
         box(setHit, 0.4f, 0.3f, 0, 0.15f, true);
@@ -217,7 +220,7 @@ public static class LevelScene {
         bat.setHit = bat.GetComponentInChildren<SetHit>(true);
         bat.alert = obj("alert", bat.transform);
         bat.alert.SetActive(false);
-        bat.sAnim = add<SpriteAnim>(bat.gameObject, a => { a.render = bat.GetComponent<SpriteRenderer>(); a.sprites = sprites("bat", 2); a.loop = true; a.enabled = false; });
+        bat.sAnim = add<SpriteAnim>(bat.gameObject, a => { a.render = bat.status.render; a.sprites = sprites("bat", 2); a.loop = true; a.enabled = false; });
         batCols.awake = sensor(bat.gameObject, "awake", view, 2, 0, 0, bat, 1 << player);
         batCols.view.gameObject.SetActive(false);
         batCols.water.gameObject.SetActive(false);

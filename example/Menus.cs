@@ -58,13 +58,18 @@ public static class Menus {
         add<LoadScene>(obj("splash"), l => { l.scene = "menu"; l.delay = 1; });
     }
 
-    public static void title() {
-        var s = style();
+    /// <summary>The GameMaster with its settings and the SaveMaster that every scene holds.</summary>
+    public static void masters() {
         var gm = add<GameMaster>(obj("gameMaster"));
         var audio = asset<AudioSettings>("audioSettings");
         audio.mixer = new AudioMixer { name = "mixer" };
         gm.settings.AddRange(new Settings[] { asset<GameSettings>("gameSettings"), asset<VideoSettings>("videoSettings"), audio });
         obj("saveMaster").AddComponent<SaveMaster>();
+    }
+
+    public static void title() {
+        var s = style();
+        masters();
         add<GameAssets>(obj("gameAssets"), g => { g.gameObject.AddComponent<AudioSource>(); g.assetsTable = asset<AssetsTable>("assets"); });
 
         var levels = Host.asset(obj("levels")).AddComponent<Menu>();
@@ -119,6 +124,10 @@ public static class Menus {
         button(main, "quit", b => b.gameObject.AddComponent<ButtonQuit>());
         main.firstSelected = main.transform.GetChild(1).gameObject;
         menu(main, s);
+        foreach (var m in new[] { levels, options, main }) {
+            var scale = add<ObjScale>(m.gameObject, o => o.time = o.timeDisable = 0.2f);
+            m.onEnable.AddPersistentListener(scale.play);
+        }
 
         var manager = ui(main, null);
         add<ButtonMarks>(obj("marks", manager.transform), m => {

@@ -33,8 +33,8 @@ public static class Program {
                 case "jump": Input.set("Jump", 1); break;
                 case "fire": Input.set("Fire", 1); break;
                 case "roll": Input.set("Roll", 1); break;
-                case "pause": Input.set("xbox.Pause", 1); break;
-                case "submit": Input.set("xbox.Submit", 1); break;
+                case "pause": Input.set("xbox.Pause", 1); Input.set("gen.Pause", 1); break;
+                case "submit": Input.set("xbox.Submit", 1); Input.set("gen.Submit", 1); break;
                 case "cancel": Input.set("Cancel", 1); break;
                 case "wait": break;
                 default: throw new ArgumentException("unknown key: " + key);
@@ -51,12 +51,19 @@ public static class Program {
         var info = p.anim.GetCurrentAnimatorStateInfo(0);
         var state = new[] { "idle", "run", "jump", "fall", "wall", "bow", "roll", "climb", "die" }.FirstOrDefault(info.IsName);
         return $"scene {Host.sceneName} pos {p.transform.position} state {state} hp {p.status.hp} coins {LevelScene.hud.textCoins.text} caps {((StatusHud)p.status).numCaps}"
-            + $" camera {p.camera.transform.position}" + (Time.timeScale == 0 ? " paused" : "");
+            + $" camera {p.camera.transform.position} bg {p.camera.GetComponent<CameraBG>().posCamera.position} size {p.camera.orthographicSize}"
+            + (Time.timeScale == 0 ? " paused, selected " + selected() : "");
+    }
+
+    /// <summary>The selected control and its caption.</summary>
+    static string selected() {
+        var sel = EventSystem.current ? EventSystem.current.currentSelectedGameObject : null;
+        return sel ? sel.name + " \"" + sel.GetComponentInChildren<Text>()?.text + "\"" : "none";
     }
 
     public static string menuState() {
         var sel = EventSystem.current ? EventSystem.current.currentSelectedGameObject : null;
-        var s = "scene " + Host.sceneName + " selected " + (sel ? sel.name + " \"" + sel.GetComponentInChildren<Text>()?.text + "\"" : "none");
+        var s = "scene " + Host.sceneName + " selected " + selected();
         var level = sel ? sel.GetComponent<ButtonLevel>() : null;
         if (level) s += " shows " + level.image.sprite.name + (level.star.gameObject.activeSelf ? " with star" : "");
         var o = Menus.options ? optionValues() : null;

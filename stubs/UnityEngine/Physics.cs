@@ -121,7 +121,9 @@ namespace UnityEngine {
 
         internal static void step(float dt) {
             var shapes = colliders().Select(c => new Shape { col = c, body = c.attachedRigidbody, box = c.bounds }).ToList();
-            var bodies = Host.objects.Where(go => go.live && go.activeInHierarchy).SelectMany(go => go.components.OfType<Rigidbody2D>()).Where(b => !b.destroyed).ToList();
+            // Lower bodies move first, so a body resting on another moves after the one that carries it.
+            var bodies = Host.objects.Where(go => go.live && go.activeInHierarchy).SelectMany(go => go.components.OfType<Rigidbody2D>()).Where(b => !b.destroyed)
+                .OrderBy(b => b.transform.position.y).ToList();
             var hits = new List<(Collider2D, Collider2D)>();
             foreach (var rb in bodies) {
                 var force = rb.force;
@@ -157,7 +159,11 @@ namespace UnityEngine {
                     rb.transform.position += move;
                     foreach (var o in own) o.box.center += move;
                     if (stops.Count > 0) {
-                        if (axis == 0) rb.velocity.x = 0; else rb.velocity.y = 0;
+                        // Stopped by a body that moves on the same way, it goes on at that body's speed.
+                        var by = stops.Select(p => p.Item2.attachedRigidbody).FirstOrDefault(b => b != null);
+                        float v = by == null ? 0 : axis == 0 ? by.velocity.x : by.velocity.y;
+                        if (up ? v < 0 : v > 0) v = 0;
+                        if (axis == 0) rb.velocity.x = v; else rb.velocity.y = v;
                         hits.AddRange(stops);
                     }
                 }

@@ -68,15 +68,15 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job03_a_roll_is_faster_and_invulnerable_until_it_ends() {
-        var boy = play(box(0, 4, 30), 30, 5, (1, 3, 3));
+    public void job03_a_roll_held_rolls_on_faster_and_invulnerable_and_ends_after_release() {
+        var boy = play(box(0, 4, 40), 40, 5, (1, 3, 3));
         keys("right*20");
         float x = boy.transform.position.x;
 
-        keys("roll+right*10");
+        keys("roll+right*40");
         Assert.True(boy.actor.stRoll.active);
         Assert.False(boy.status.vulnerable);
-        Assert.True(boy.transform.position.x - x > 11 * boy.velocity / 60f);
+        Assert.True(boy.transform.position.x - x > 41 * boy.velocity / 60f);
 
         keys("right*30");
         Assert.True(boy.actor.stMove.active);
@@ -149,6 +149,22 @@ public class JobTests : World {
     }
 
     [Fact]
+    public void job07_the_roof_slime_drops_from_where_it_hung_onto_the_player_below() {
+        var boy = play(box(0, 0, 16) + box(0, 5, 16), 16, 6, (1, 4, 3), (10, 1, 13));
+        var slime = built.GetComponentInChildren<SlimeJump>();
+
+        keys("wait*70");
+        Assert.True(slime.onRoof);
+        Input.set("Horizontal", 1);
+        for (int i = 0; i < 60 && boy.status.hp == 3; i++) Host.frame();
+        Assert.False(slime.onRoof);
+        Assert.InRange(slime.transform.position.x, 4, 5.25f);
+        Assert.InRange(slime.transform.position.y, -2.4f, -0.75f);
+        Assert.Equal(2, boy.status.hp);
+        Assert.Contains("[sound] hurt", Host.log);
+    }
+
+    [Fact]
     public void job08_a_block_falls_under_the_player_and_a_shot_treasure_box_drops_a_cap_and_coins() {
         var boy = play(box(2, 4, 10) + box(0, 8, 12), 12, 9, (1, 3, 3), (1, 4, 15), (7, 7, 10));
         var block = built.GetComponentInChildren<Block>();
@@ -205,7 +221,7 @@ public class JobTests : World {
         Assert.Equal(p.x, cam.position.x, 3);
         Assert.Equal(p.y + 0.5f, cam.position.y, 1);
         Assert.Equal(-10, cam.position.z, 1);
-        Assert.Equal((Mathf.InverseLerp(0, 30, p.x) - 0.5f) * 4, cam.GetComponent<CameraBG>().posCamera.localPosition.x, 3);
+        Assert.Equal((Mathf.InverseLerp(0, 20, p.x) - 0.5f) * 4, cam.GetComponent<CameraBG>().posCamera.localPosition.x, 3);
         Assert.Equal(Screen.height / 32f / 2 / 2, boy.camera.orthographicSize);
         Assert.InRange((p + new Vector3(-0.5f, 0.7f) - boy.fly.position).magnitude, 0, 0.05f);
     }
