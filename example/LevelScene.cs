@@ -52,8 +52,7 @@ public static class LevelScene {
         boy = makePlayer(splashAnim);
         makeMap(mapPath);
         var map = manager.mapLoader.map;
-        var bounds = boy.camera.GetComponent<CameraBG>().boxOffset;
-        (bounds.size, bounds.offset) = (new Vector2(map.width, map.height) / 2, new Vector2(map.width, -map.height) / 4);
+        boy.camera.GetComponent<CameraBG>().boxOffset = box(obj("levelBounds"), map.width / 2f, map.height / 2f, map.width / 4f, -map.height / 4f, true);
         var style = Menus.style();
         var pause = Host.asset(obj("pause")).AddComponent<Menu>();
         Menus.button(pause, "resume", b => b.onClick.AddPersistentListener(pause.unPause));
@@ -152,8 +151,7 @@ public static class LevelScene {
         p.camera = add<Camera>(camGo);
         add<CameraFollow>(camGo, c => { c.target = go.transform; c.distance = 10; c.offset = new Vector3(0, 0.5f, 0); });
         var bg = obj("bgCamera", camGo.transform);
-        var bounds = box(obj("levelBounds"), 1, 1, trigger: true);
-        add<CameraBG>(camGo, c => { c.boxOffset = bounds; c.posCamera = bg.transform; });
+        add<CameraBG>(camGo, c => c.posCamera = bg.transform);
         add<Zoom>(camGo, z => z.vCamera = new[] { p.camera, add<Camera>(bg) });
         return p;
     }

@@ -55,14 +55,12 @@ public static class Program {
             + (Time.timeScale == 0 ? " paused, selected " + selected() : "");
     }
 
+    static GameObject sel => EventSystem.current ? EventSystem.current.currentSelectedGameObject : null;
+
     /// <summary>The selected control and its caption.</summary>
-    static string selected() {
-        var sel = EventSystem.current ? EventSystem.current.currentSelectedGameObject : null;
-        return sel ? sel.name + " \"" + sel.GetComponentInChildren<Text>()?.text + "\"" : "none";
-    }
+    static string selected() => sel ? sel.name + " \"" + sel.GetComponentInChildren<Text>()?.text + "\"" : "none";
 
     public static string menuState() {
-        var sel = EventSystem.current ? EventSystem.current.currentSelectedGameObject : null;
         var s = "scene " + Host.sceneName + " selected " + selected();
         var level = sel ? sel.GetComponent<ButtonLevel>() : null;
         if (level) s += " shows " + level.image.sprite.name + (level.star.gameObject.activeSelf ? " with star" : "");
