@@ -26,8 +26,8 @@ public class DropdownControls : MonoBehaviour
 	}
 
 	/// <summary>
-	/// On automatic, each frame picks 1, 2 or 3 from the connected input. The dropdown itself stays
-	/// at 0.
+	/// On automatic, each frame shows 1, 2 or 3 from the connected input. The dropdown and the
+	/// stored setting stay at 0.
 	/// </summary>
 	void Update() {
 		if (dropdown.value != 0) {
@@ -47,7 +47,7 @@ public class DropdownControls : MonoBehaviour
 	}
 
 	void setControl(int i) {
-		InputManager.opControler = i;
+		InputManager.opControler = dropdown.value;
 		foreach(GameObject go in controls) {
 			go.SetActive(false);
 		}

@@ -115,8 +115,6 @@ public class InputManager : MonoBehaviour {
             } else {
                 axis.x = Mathf.Clamp(axis.x - sens * Time.deltaTime, -1, 0);
             }
-            // Adds a second step, so horizontal reaches full in about half the time of vertical.
-            axis.x = Mathf.Clamp(axis.x + (AxisAux.x > 0 ? sens : -sens) * Time.deltaTime, -1, 1);
         } else if (axis.x != 0) {
             if (axis.x > 0) {
                 axis.x = Mathf.Clamp(axis.x - sens * Time.deltaTime, 0, 1);

@@ -62,9 +62,9 @@ public class InstanceHide : MonoBehaviour, ItmxObject, ItmxLayer
         var layer = InstanceManager.newOjb(lData.name, parent);
         layer.position = new Vector3((float)lData.offsetx, (float)lData.offsety, InstanceTable.zLayer);
         obj.instanceMap.layers.Add(layer);
-        // Find returns null when no hide object has this layer name.
+        // Find returns null when no hide object has this layer name; the layer then stays shown.
         var inst = obj.instanceMap.hides.Find(o => { return o.layerName.Equals(lData.name);});
-        inst.layerHide = layer;
+        if (inst != null) inst.layerHide = layer;
         return layer;
     }
 

@@ -96,9 +96,11 @@ public class InstanceManager : MonoBehaviour {
 	Sprite getSprite(int id) {
 		var tilesets = map.tilesets;
 		if (id <= 0) return null;
-		// Requires the first tileset's obj to be a TilesetSprite. Subtracting firstgid from the
-		// gid gives the sprite index.
-		return (tilesets[0].obj as TilesetSprite).sprites[id - tilesets[0].firstgid];
+		// The gid belongs to the last tileset whose firstgid is not above it; that tileset's obj
+		// must be a TilesetSprite. Subtracting its firstgid from the gid gives the sprite index.
+		int t = 0;
+		while (t + 1 < tilesets.Length && tilesets[t + 1].firstgid <= id) t++;
+		return (tilesets[t].obj as TilesetSprite).sprites[id - tilesets[t].firstgid];
 	}
 	
 	public static Transform newOjb(string name, Transform parent) {

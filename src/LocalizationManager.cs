@@ -70,7 +70,7 @@ public static class LocalizationManager {
     /// </summary>
     public static int getLanguageNamesIndex(string lang) {
 
-        for(int i = 0; i < listLanguageNames.Count; i++) {
+        for(int i = 0; i < languageNames.Count; i++) {
             if(languageNames[i].lang.Equals(lang))
                 return i;
         }
@@ -97,6 +97,7 @@ public static class LocalizationManager {
     }
 
     private static void loadLocalizedTexts(string language) {
+        loadLanguages();
         if(!listLanguages.ContainsKey(language)) {
             return;
         }

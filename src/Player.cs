@@ -82,14 +82,14 @@ public class Player : Pawn, IStatus, ICollider2DCheck {
         // Holding down drops through platforms and boxes for 0.8 s; the sensors ignore the same
         // collider so they don't re-grab it.
         if (_axis.y < -0.5f) {
-            // Clears any earlier ignore first, since col1 and col2 are about to be overwritten.
-            clearIgnore();
-            
-            col1 = cols.capsule;
-            col2 = cols.jump.col;
-            
-            if (col2 != null) {
-                if (col2.CompareTag("platform") || col2.CompareTag("box")) {
+            if (cols.jump.col != null) {
+                if (cols.jump.col.CompareTag("platform") || cols.jump.col.CompareTag("box")) {
+                    // Clears any earlier ignore first, since col1 and col2 are about to be overwritten.
+                    clearIgnore();
+                    
+                    col1 = cols.capsule;
+                    col2 = cols.jump.col;
+                    
                     Physics2D.IgnoreCollision(col1, col2, true);
                     Invoke("clearIgnore", 0.8f);
                     
@@ -163,8 +163,8 @@ public class Player : Pawn, IStatus, ICollider2DCheck {
     }
 
     public void clearIgnore() {
-        // col1 and col2 must have been set by a drop-through before this runs.
-        Physics2D.IgnoreCollision(col1, col2, false);
+        // Before the first drop-through there is nothing to clear.
+        if (col2 != null) Physics2D.IgnoreCollision(col1, col2, false);
     }
     
     #region ICOLLIDER2DCHECK

@@ -64,12 +64,12 @@ public class SaveMaster : MonoBehaviour
 
 	public static void loadNextLevel(int caps) {
 		// Only a better caps count is kept. 3 or more sets status 2, otherwise 1. Progress is
-		// written to storage before the next scene loads.
+		// written to storage before the next scene loads; the last level is followed by itself.
 		if (caps > saveSlot.normalLevels[currentLevel].caps) {
 			saveSlot.normalLevels[currentLevel].caps = caps;
 		}
 		saveSlot.normalLevels[currentLevel].status = saveSlot.normalLevels[currentLevel].caps >= 3 ? 2 : 1;
-		currentLevel++;
+		currentLevel = Mathf.Min(currentLevel + 1, saveSlot.normalLevels.Length - 1);
 		save();
 		SceneManager.LoadScene(getLevelName(currentLevel));
 	}

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Xml.Serialization;
 using System.Xml;
+using System.Globalization;
 using TMX;
 using UnityEngine;
 
@@ -60,7 +61,7 @@ public class TMX_MapLoader : MonoBehaviour {
 						string[] val = points [i].Split (',');
 						// Points are "x,y" pairs separated by spaces; each is scaled and flipped
 						// like the object position.
-						poly.values [i] = new Vector2 (float.Parse (val [0]) / PPU, float.Parse (val [1]) / -PPU);
+						poly.values [i] = new Vector2 (float.Parse (val [0], CultureInfo.InvariantCulture) / PPU, float.Parse (val [1], CultureInfo.InvariantCulture) / -PPU);
 					}
 					poly.points = null;
 				}

@@ -99,6 +99,7 @@ namespace UnityEngine {
         }
 
         public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true) {
+            if (!a || !b) throw new ArgumentNullException(!a ? "collider1" : "collider2");
             if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
         }
 

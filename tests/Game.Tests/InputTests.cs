@@ -3,18 +3,18 @@ using Xunit;
 
 public class InputTests : World {
     [Fact]
-    public void getAxis_ramps_x_twice_as_fast_as_y_clamps_snaps_to_zero_on_reversal_and_eases_back() {
+    public void getAxis_ramps_both_axes_at_sens_a_second_clamps_snaps_to_zero_on_reversal_and_eases_back() {
         Host.frame();
         var axis = Vector3.zero;
         Input.set("Horizontal", 1);
         Input.set("Vertical", 1);
-        Assert.Equal(new Vector3(0.1f, 0.05f, 0), InputManager.getAxis(ref axis));
+        Assert.Equal(new Vector3(0.05f, 0.05f, 0), InputManager.getAxis(ref axis));
         for (int i = 0; i < 30; i++) InputManager.getAxis(ref axis);
         Assert.Equal(new Vector3(1, 1, 0), axis);
         Input.releaseAll();
         Input.set("Horizontal", -1);
         InputManager.getAxis(ref axis);
-        Assert.Equal(-0.05f, axis.x, 4);
+        Assert.Equal(0f, axis.x);
         Assert.Equal(0.95f, axis.y, 4);
         Input.releaseAll();
         InputManager.getAxis(ref axis);

@@ -42,13 +42,15 @@ public class InstanceTableTests : World {
     }
 
     [Fact]
-    public void tiles_on_water_layers_are_half_transparent_and_obj_tiles_inside_water_take_its_material() {
+    public void tiles_on_water_layers_are_half_transparent_obj_tiles_inside_water_take_its_material_and_gids_count_from_their_tileset() {
         var path = Path.Combine(dir, "water.tmx");
         File.WriteAllText(path, @"<map width=""4"" height=""1"" tilewidth=""16"" tileheight=""16"">
  <tileset firstgid=""1"" name=""tiles"" tilewidth=""16"" tileheight=""16""><image source=""tiles.png""/></tileset>
+ <tileset firstgid=""21"" name=""more"" tilewidth=""16"" tileheight=""16""><image source=""tiles.png""/></tileset>
  <objectgroup name=""objects""><object id=""1"" type=""water"" x=""0"" y=""0"" width=""16"" height=""16""/></objectgroup>
  <layer name=""water"" width=""4"" height=""1""><data encoding=""csv"">0,2,0,0</data></layer>
  <layer name=""obj"" width=""4"" height=""1""><data encoding=""csv"">1,0,0,1</data></layer>
+ <layer name=""back"" width=""4"" height=""1""><data encoding=""csv"">0,0,22,0</data></layer>
 </map>");
         level(path);
         var layers = LevelScene.manager.instanceMap.layers;
@@ -59,5 +61,6 @@ public class InstanceTableTests : World {
         Assert.Same(LevelScene.manager.instanceTable.matWater, inside.sharedMaterial);
         Assert.Null(outside.sharedMaterial);
         Assert.Equal(1f, inside.color.a);
+        Assert.Equal("water", tile("back", 0).sprite.name);
     }
 }

@@ -68,6 +68,14 @@ public class JobTests : World {
     }
 
     [Fact]
+    public void job02_holding_down_drops_through_a_platform_onto_the_ground_below() {
+        var boy = play(box(0, 9, 6), 6, 10, (1, 3, 3), (0, 4, 17), (1, 4, 17), (2, 4, 17));
+        keys("wait*40 down*30 wait*60");
+        Assert.Equal(-4.5f, boy.transform.position.y, 3);
+        Assert.DoesNotContain(Host.log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
     public void job03_a_roll_held_rolls_on_faster_and_invulnerable_and_ends_after_release() {
         var boy = play(box(0, 4, 40), 40, 5, (1, 3, 3));
         keys("right*20");
@@ -138,7 +146,7 @@ public class JobTests : World {
         Assert.False(bat.enabled);
         Assert.Equal(start, bat.transform.position);
 
-        keys("right*30");
+        keys("right*35");
         Assert.True(bat.enabled);
         Assert.Contains("[sound] bat", Host.log);
         Assert.Equal(3, boy.status.hp);
@@ -202,7 +210,7 @@ public class JobTests : World {
     public void job10_jumping_at_the_door_with_3_caps_saves_a_star_and_loads_mapB() {
         play(box(0, 4, 12), 12, 5, (1, 3, 3), (3, 3, 6), (4, 3, 6), (5, 3, 6), (7, 3, 16));
 
-        keys("right*36 jump wait");
+        keys("right*41 jump wait");
         Assert.Equal("mapB", Host.sceneName);
         Assert.Equal(1, SaveMaster.currentLevel);
         var saved = SaveGame<SaveSlot>.getSlot(0).normalLevels[0];
@@ -292,6 +300,7 @@ public class JobTests : World {
     public void job15_options_change_save_reset_and_load_again_at_the_next_start() {
         Host.load("splash");
         keys("wait*70 down down submit right down right down down down down down down left");
+        Assert.Equal(0, InputManager.opControler);
         Assert.Equal("Idioma", caption("language"));
         Assert.Equal("Opções", EventSystem.current.GetComponentsInChildren<Text>(true).First(t => t.transform.parent.name == "options").text);
         Assert.Equal(1, QualitySettings.GetQualityLevel());

@@ -40,9 +40,8 @@ public class LocalizationTests : World, IDisposable {
     static string get(string id) => LocalizationManager.getLocalizedValue(id);
 
     [Fact]
-    public void texts_are_id_text_pairs_skipping_comment_and_blank_lines_and_the_first_duplicate_wins() {
+    public void texts_are_id_text_pairs_skipping_comment_and_blank_lines_and_the_first_duplicate_wins_with_no_language_set() {
         languages(("English", "# comment\n$languageName\nInglês\n\na\nA1\nb\n#note\nc\nC\na\nA2\nlast"));
-        LocalizationManager.language = "English";
         Assert.Equal(("A1", "b", "C", "last", "Inglês"), (get("a"), get("b"), get("c"), get("last"), get("$languageName")));
     }
 
@@ -57,9 +56,9 @@ public class LocalizationTests : World, IDisposable {
         languages(("Alpha", "$languageName\nZeta\nhi\nOla"), ("Beta", "hi\nHey"));
         int fired = 0;
         LocalizationManager.onUpdateLanguage.AddListener(() => fired++);
+        Assert.Equal((1, -1), (LocalizationManager.getLanguageNamesIndex("Alpha"), LocalizationManager.getLanguageNamesIndex("English")));
         Assert.Equal(new[] { "Alpha", "Beta", "English" }, LocalizationManager.languages.Select(l => l.lang));
         Assert.Equal(new[] { "Beta", "Zeta" }, LocalizationManager.languageNames.Select(l => l.name));
-        Assert.Equal((1, -1), (LocalizationManager.getLanguageNamesIndex("Alpha"), LocalizationManager.getLanguageNamesIndex("English")));
         LocalizationManager.language = "Klingon";
         Assert.Equal(("English", 0), (LocalizationManager.language, fired));
         LocalizationManager.language = "Alpha";

@@ -41,6 +41,10 @@ public class SaveTests : World {
         SaveMaster.currentLevel = 0;
         SaveMaster.loadNextLevel(1);
         Assert.Equal(new Level { status = 2, caps = 3 }, SaveMaster.saveSlot.normalLevels[0]);
+        SaveMaster.currentLevel = 25;
+        SaveMaster.loadNextLevel(1);
+        SaveMaster.loadNextLevel(2);
+        Assert.Equal((25, new Level { status = 1, caps = 2 }), (SaveMaster.currentLevel, SaveMaster.saveSlot.normalLevels[25]));
 
         typeof(SaveMaster).GetField("_saveSlot", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(SaveGame<SaveSlot>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
