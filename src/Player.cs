@@ -84,7 +84,8 @@ public class Player : Pawn, IStatus, ICollider2DCheck {
         if (_axis.y < -0.5f) {
             if (cols.jump.col != null) {
                 if (cols.jump.col.CompareTag("platform") || cols.jump.col.CompareTag("box")) {
-                    // Clears any earlier ignore first, since col1 and col2 are about to be overwritten.
+                    // Clears any earlier ignore first, since col1 and col2 are about to be
+                    // overwritten.
                     clearIgnore();
                     
                     col1 = cols.capsule;
