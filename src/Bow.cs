@@ -64,7 +64,7 @@ public class Bow : MonoBehaviour {
 
             vec = (Vector3)hit.point - transform.position;
             // Parented to the hit object so the arrow moves with it.
-            GameObject obj = (GameObject)Instantiate(objArrow, transform.position + vec, Quaternion.identity, hit.collider.transform);
+            GameObject obj = Instantiate(objArrow, transform.position + vec, Quaternion.identity, hit.collider.transform);
 
             obj.transform.localScale = new Vector3(dir, 1, 1);
             obj.SetActive(true);

@@ -69,11 +69,11 @@ public class Collider2DCheck : MonoBehaviour {
         }
 
         if (objCollider as CircleCollider2D) {
-            return Physics2D.OverlapCircle(((CircleCollider2D)objCollider).bounds.center, ((CircleCollider2D)objCollider).radius, layerMask);
+            return Physics2D.OverlapCircle(objCollider.bounds.center, ((CircleCollider2D)objCollider).radius, layerMask);
         }
 
         if (objCollider as BoxCollider2D) {
-            return Physics2D.OverlapBox(((BoxCollider2D)objCollider).bounds.center, ((BoxCollider2D)objCollider).size, 0, layerMask);
+            return Physics2D.OverlapBox(objCollider.bounds.center, ((BoxCollider2D)objCollider).size, 0, layerMask);
         }
 
         return null;

@@ -60,7 +60,7 @@ public class InstanceHide : MonoBehaviour, ItmxObject, ItmxLayer
             return null;
         }
         var layer = InstanceManager.newOjb(lData.name, parent);
-        layer.position = new Vector3((float)lData.offsetx, (float)lData.offsety, InstanceTable.zLayer);
+        layer.position = new Vector3(lData.offsetx, lData.offsety, InstanceTable.zLayer);
         obj.instanceMap.layers.Add(layer);
         // Find returns null when no hide object has this layer name; the layer then stays shown.
         var inst = obj.instanceMap.hides.Find(o => { return o.layerName.Equals(lData.name);});

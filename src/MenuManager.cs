@@ -64,7 +64,7 @@ public class MenuManager : MonoBehaviour {
 		var menu = singleton.menus.Find(o => o.name.Equals(prefMenu.name));
 		if (menu == null) {
 			// caso não tenha, instancia o novo menu.
-			menu = (Menu)Instantiate(prefMenu, singleton.transform);
+			menu = Instantiate(prefMenu, singleton.transform);
 			// Instantiate adds a clone suffix to the name. Restoring the prefab name lets the
 			// lookup above reuse this instance.
 			menu.name = prefMenu.name;

@@ -100,7 +100,7 @@ public class SlimeJump : Pawn, ICollider2DCheck, IStatus
 	}
 
 	void splash() {
-		SpriteAnim splash = Instantiate(prefSplash, pWater, Quaternion.identity) as SpriteAnim;
+		SpriteAnim splash = Instantiate(prefSplash, pWater, Quaternion.identity);
 		splash.gameObject.SetActive(true);
 		Destroy(splash.gameObject, 0.8f);
 	}
