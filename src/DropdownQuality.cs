@@ -33,8 +33,7 @@ public class DropdownQuality : MonoBehaviour
 
 	List<Dropdown.OptionData> getQualityNames() {
 		List<Dropdown.OptionData> names = new List<Dropdown.OptionData>();
-		string[] names2 = VideoSettings.getQualityNames();
-		foreach (string name in names2) {
+		foreach (string name in VideoSettings.getQualityNames()) {
 			// Quality names are used as localization keys.
 			names.Add(new Dropdown.OptionData(LocalizationManager.getLocalizedValue(name)));
 		}

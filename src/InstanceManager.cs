@@ -62,7 +62,6 @@ public class InstanceManager : MonoBehaviour {
 		// One TileData instance is reused for every tile, so handlers must copy any value they
 		// keep.
 		var tData = new TileData();
-		float zIndex = 0;
 		var pos = Vector3.zero;
 		foreach (var layer in map.layers) {
 			Transform lLayer = instanceTable.instantiateLayer(this, instanceMap.transform, layer);
@@ -89,7 +88,6 @@ public class InstanceManager : MonoBehaviour {
 					instanceTable.instantiateTile(this, tData);
 				}
 			}
-			zIndex -= 0.1f;
 		}
 	}
 
