@@ -5,9 +5,9 @@ using UnityEngine.SceneManagement;
 public class ButtonResetDefault : MonoBehaviour
 {
 	void Start() {
-		Button b = GetComponent<Button>();
-		if (b) {
-			b.onClick.AddListener(reset);
+		Button button = GetComponent<Button>();
+		if (button) {
+			button.onClick.AddListener(reset);
 		}
 	}
 
@@ -15,9 +15,9 @@ public class ButtonResetDefault : MonoBehaviour
 	/// Resets the nearest UISettings above this object. Does nothing if there is none.
 	/// </summary>
 	public void reset() {
-		UISettings x = GetComponentInParent<UISettings>();
-		if (x) {
-			x.reset();
+		UISettings uiSettings = GetComponentInParent<UISettings>();
+		if (uiSettings) {
+			uiSettings.reset();
 		}
 	}
 }

@@ -4,9 +4,9 @@ using UnityEngine.UI;
 public class ButtonSaveConfirm : MonoBehaviour
 {
 	void Start() {
-		Button b = GetComponent<Button>();
-		if (b) {
-			b.onClick.AddListener(confirm);
+		Button button = GetComponent<Button>();
+		if (button) {
+			button.onClick.AddListener(confirm);
 		}
 	}
 

@@ -55,8 +55,8 @@ public class DropdownControls : MonoBehaviour
 	}
 
 	public void reset() {
-		Dropdown x = GetComponent<Dropdown>();
-		if(x) x.value = 0;
+		Dropdown dropdown = GetComponent<Dropdown>();
+		if(dropdown) dropdown.value = 0;
 	}
 
 	/// <summary>
@@ -75,7 +75,7 @@ public class DropdownControls : MonoBehaviour
 	/// The options are rebuilt when the language changes. OnDestroy removes this listener.
 	/// </summary>
 	void changeLanguage() {
-		Dropdown b = GetComponent<Dropdown>();
-		if(b) b.options = getControlsNames();
+		Dropdown dropdown = GetComponent<Dropdown>();
+		if(dropdown) dropdown.options = getControlsNames();
 	}
 }

@@ -8,12 +8,12 @@ public class DropdownLanguages : MonoBehaviour
 		ButtonSfx.tMute = 0.1f;
 		UISettings.addResetListener(gameObject, reset);
 
-		Dropdown d = GetComponent<Dropdown>();
+		Dropdown dropdown = GetComponent<Dropdown>();
 		// Set up only after GameSettings has loaded.
-		if (d && GameSettings.singleton) {
-			d.options = optionsLanguageNames();
-			d.value = LocalizationManager.getLanguageNamesIndex(LocalizationManager.language);
-			d.onValueChanged.AddListener(setLanguage);
+		if (dropdown && GameSettings.singleton) {
+			dropdown.options = optionsLanguageNames();
+			dropdown.value = LocalizationManager.getLanguageNamesIndex(LocalizationManager.language);
+			dropdown.onValueChanged.AddListener(setLanguage);
 		}
 	}
 
@@ -32,8 +32,8 @@ public class DropdownLanguages : MonoBehaviour
 	}
 
 	public void reset() {
-		Dropdown x = GetComponent<Dropdown>();
+		Dropdown dropdown = GetComponent<Dropdown>();
 		// Selecting the device language fires setLanguage through the listener.
-		if (x) x.value = LocalizationManager.getLanguageNamesIndex(LocalizationManager.getLocalLanguage());
+		if (dropdown) dropdown.value = LocalizationManager.getLanguageNamesIndex(LocalizationManager.getLocalLanguage());
 	}
 }

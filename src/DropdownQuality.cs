@@ -11,13 +11,13 @@ public class DropdownQuality : MonoBehaviour
 		ButtonSfx.tMute = 0.1f;
 		UISettings.addResetListener(gameObject, reset);
 		LocalizationManager.onUpdateLanguage.AddListener(changeLanguage);
-		Dropdown d = GetComponent<Dropdown>();
-		if (d && VideoSettings.singleton) {
-			d.options = getQualityNames();
+		Dropdown dropdown = GetComponent<Dropdown>();
+		if (dropdown && VideoSettings.singleton) {
+			dropdown.options = getQualityNames();
 			// value is assigned before the listener is added, so opening the menu does not reapply
 			// quality.
-			d.value = VideoSettings.getQualityId();
-			d.onValueChanged.AddListener(VideoSettings.setQuality);
+			dropdown.value = VideoSettings.getQualityId();
+			dropdown.onValueChanged.AddListener(VideoSettings.setQuality);
 		}
 	}
 
@@ -26,9 +26,9 @@ public class DropdownQuality : MonoBehaviour
 	}
 
 	public void reset() {
-		Dropdown x = GetComponent<Dropdown>();
+		Dropdown dropdown = GetComponent<Dropdown>();
 		// Selecting 0 fires VideoSettings.setQuality through the listener.
-		if (x) x.value = 0;
+		if (dropdown) dropdown.value = 0;
 	}
 
 	List<Dropdown.OptionData> getQualityNames() {
@@ -41,7 +41,7 @@ public class DropdownQuality : MonoBehaviour
 	}
 
 	void changeLanguage() {
-		Dropdown b = GetComponent<Dropdown>();
-		if (b) b.options = getQualityNames();
+		Dropdown dropdown = GetComponent<Dropdown>();
+		if (dropdown) dropdown.options = getQualityNames();
 	}
 }

@@ -9,11 +9,11 @@ public class DropdownResolutions : MonoBehaviour
 		ButtonSfx.tMute = 0.1f;
 		UISettings.addResetListener(gameObject, reset);
 
-		Dropdown d = GetComponent<Dropdown>();
-		if (d && VideoSettings.singleton) {
-			d.options = getResolutionsNames();
-			d.value = VideoSettings.getScreenResolutionId();
-			d.onValueChanged.AddListener(setResolution);
+		Dropdown dropdown = GetComponent<Dropdown>();
+		if (dropdown && VideoSettings.singleton) {
+			dropdown.options = getResolutionsNames();
+			dropdown.value = VideoSettings.getScreenResolutionId();
+			dropdown.onValueChanged.AddListener(setResolution);
 		}
 	}
 
@@ -22,14 +22,14 @@ public class DropdownResolutions : MonoBehaviour
 	}
 
 	public void reset() {
-		Dropdown x = GetComponent<Dropdown>();
-		if (x && VideoSettings.singleton) {
+		Dropdown dropdown = GetComponent<Dropdown>();
+		if (dropdown && VideoSettings.singleton) {
 			// A negative result falls back to the last option.
 			int i = VideoSettings.resetResolution();
 			if (i >= 0) {
-				x.value = i;
+				dropdown.value = i;
 			} else {
-				x.value = x.options.Count-1;
+				dropdown.value = dropdown.options.Count-1;
 			}
 		}
 	}
