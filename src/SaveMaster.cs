@@ -46,8 +46,8 @@ public class SaveMaster : MonoBehaviour
 	}
 
 	public static string getLevelName(int i) {
-		// 65 is 'A', so index 0 gives "mapA" and 25 gives "mapZ".
-		return "map" + (char)(65 + i);
+		// Index 0 gives "mapA" and 25 gives "mapZ".
+		return "map" + (char)('A' + i);
 	}
 
 	/// <summary>

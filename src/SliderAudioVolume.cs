@@ -12,7 +12,7 @@ public class SliderAudioVolume : MonoBehaviour
 	const float toNormalize = 0.1f;
 
 	public void Start() {
-		ButtonSfx.tMute = toNormalize;
+		ButtonSfx.tMute = 0.1f;
 		UISettings.addResetListener(gameObject, reset);
 		slider = GetComponent<Slider>();
 		if (slider && AudioSettings.singleton) {
