@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 
-/// <summary>The editor's part for job 17: runs the tools' [ContextMenu] actions.</summary>
+/// <summary>The editor's part: runs the tools' [ContextMenu] actions.</summary>
 public static class Editor {
     public static int run(string png) {
         var go = new GameObject("tools");

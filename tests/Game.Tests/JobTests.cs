@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test per job of DESIGN.md, each driven from the example's start.</summary>
+/// <summary>One test per job the game does, each driven from the example's start.</summary>
 public class JobTests : World {
     /// <summary>An untyped (ground) or typed object box, in tiles.</summary>
     static string box(int x, int y, int w, int h = 1, string type = null) =>
@@ -23,7 +23,7 @@ public class JobTests : World {
         EventSystem.current.GetComponentsInChildren<Selectable>().First(s => s.name == control).GetComponentInChildren<Text>().text;
 
     [Fact]
-    public void job01_the_editor_action_builds_every_kind_of_object_of_mapA() {
+    public void the_editor_action_builds_every_kind_of_object_of_mapA() {
         var boy = level(Application.dataPath + "/Maps/mapA.tmx");
 
         Assert.Equal(new Vector3(1.25f, -6, 0), boy.transform.position);
@@ -50,7 +50,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job02_the_player_runs_into_a_wall_then_jumps_over_it() {
+    public void the_player_runs_into_a_wall_then_jumps_over_it() {
         var boy = play(box(0, 4, 12) + box(5, 3, 1), 12, 5, (1, 3, 3));
 
         keys("right*60");
@@ -68,7 +68,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job02_holding_down_drops_through_a_platform_onto_the_ground_below() {
+    public void holding_down_drops_through_a_platform_onto_the_ground_below() {
         var boy = play(box(0, 9, 6), 6, 10, (1, 3, 3), (0, 4, 17), (1, 4, 17), (2, 4, 17));
         keys("wait*40 down*30 wait*60");
         Assert.Equal(-4.5f, boy.transform.position.y, 3);
@@ -76,7 +76,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job03_a_roll_held_rolls_on_faster_and_invulnerable_and_ends_after_release() {
+    public void a_roll_held_rolls_on_faster_and_invulnerable_and_ends_after_release() {
         var boy = play(box(0, 4, 40), 40, 5, (1, 3, 3));
         keys("right*20");
         float x = boy.transform.position.x;
@@ -92,7 +92,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job04_jumping_up_at_a_ladder_climbs_it_and_holds_on() {
+    public void jumping_up_at_a_ladder_climbs_it_and_holds_on() {
         var boy = play(box(0, 8, 10) + box(1, 2, 1, 6, "ladder"), 10, 9, (1, 7, 3));
 
         keys("jump+up*5 up*30");
@@ -106,7 +106,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job05_the_bow_shoots_a_slime_the_arrow_sticks_and_the_line_hides() {
+    public void the_bow_shoots_a_slime_the_arrow_sticks_and_the_line_hides() {
         var boy = play(box(0, 4, 5) + box(7, 4, 5), 12, 5, (1, 3, 3), (9, 3, 12));
         var slime = built.GetComponentInChildren<SlimeStep>();
 
@@ -119,7 +119,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job06_a_cap_and_the_hundredth_coin_count_on_the_hud_and_drop_a_heart_at_full_health() {
+    public void a_cap_and_the_hundredth_coin_count_on_the_hud_and_drop_a_heart_at_full_health() {
         typeof(StatusHud).GetField("numCoins", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 89);
         var boy = play(box(0, 4, 12), 12, 5, (1, 3, 3), (3, 3, 6), (5, 3, 4), (7, 3, 5));
 
@@ -137,7 +137,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job07_the_bat_sleeps_until_the_player_comes_near_then_chases_and_hurts() {
+    public void the_bat_sleeps_until_the_player_comes_near_then_chases_and_hurts() {
         var boy = play(box(0, 4, 16), 16, 5, (1, 3, 3), (9, 2, 11));
         var bat = built.GetComponentInChildren<Bat>(true);
         var start = bat.transform.position;
@@ -157,7 +157,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job07_the_roof_slime_drops_from_where_it_hung_onto_the_player_below() {
+    public void the_roof_slime_drops_from_where_it_hung_onto_the_player_below() {
         var boy = play(box(0, 0, 16) + box(0, 5, 16), 16, 6, (1, 4, 3), (10, 1, 13));
         var slime = built.GetComponentInChildren<SlimeJump>();
 
@@ -173,7 +173,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job08_a_block_falls_under_the_player_and_a_shot_treasure_box_drops_a_cap_and_coins() {
+    public void a_block_falls_under_the_player_and_a_shot_treasure_box_drops_a_cap_and_coins() {
         var boy = play(box(2, 4, 10) + box(0, 8, 12), 12, 9, (1, 3, 3), (1, 4, 15), (7, 7, 10));
         var block = built.GetComponentInChildren<Block>();
 
@@ -191,7 +191,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job09_at_hp_0_the_game_slows_down_and_the_same_scene_reloads() {
+    public void at_hp_0_the_game_slows_down_and_the_same_scene_reloads() {
         var boy = play(box(0, 4, 12) + box(0, 3, 1) + box(6, 3, 1), 12, 5, (2, 3, 3), (5, 3, 12));
 
         for (int i = 0; i < 100 && boy.status.hp > 0; i++) keys("wait*5");
@@ -207,7 +207,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job10_jumping_at_the_door_with_3_caps_saves_a_star_and_loads_mapB() {
+    public void jumping_at_the_door_with_3_caps_saves_a_star_and_loads_mapB() {
         play(box(0, 4, 12), 12, 5, (1, 3, 3), (3, 3, 6), (4, 3, 6), (5, 3, 6), (7, 3, 16));
 
         keys("right*41 jump wait");
@@ -220,7 +220,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job11_the_cameras_follow_the_player_offset_the_background_and_zoom() {
+    public void the_cameras_follow_the_player_offset_the_background_and_zoom() {
         var boy = play(box(0, 4, 40), 40, 5, (1, 3, 3));
 
         keys("right*60 wait*60");
@@ -235,7 +235,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job12_a_submenu_opens_and_cancel_goes_back_to_the_button_that_opened_it() {
+    public void a_submenu_opens_and_cancel_goes_back_to_the_button_that_opened_it() {
         Host.load("splash");
         keys("wait*70");
         Assert.Equal("play", selected.name);
@@ -260,7 +260,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job13_level_buttons_show_saved_progress_and_load_their_map() {
+    public void level_buttons_show_saved_progress_and_load_their_map() {
         var slot = new SaveSlot();
         slot.normalLevels[0] = new Level { status = 2, caps = 3 };
         SaveGame<SaveSlot>.save(slot, 0);
@@ -280,7 +280,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job14_pause_freezes_the_level_and_resume_goes_on() {
+    public void pause_freezes_the_level_and_resume_goes_on() {
         var boy = play(box(0, 4, 12), 12, 5, (1, 3, 3));
 
         keys("wait pause right*20");
@@ -297,7 +297,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job15_options_change_save_reset_and_load_again_at_the_next_start() {
+    public void options_change_save_reset_and_load_again_at_the_next_start() {
         Host.load("splash");
         keys("wait*70 down down submit right down right down down down down down down left");
         Assert.Equal(0, InputManager.opControler);
@@ -330,7 +330,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job16_splash_waits_then_play_pause_quit_and_quit_change_scenes() {
+    public void splash_waits_then_play_pause_quit_and_quit_change_scenes() {
         Host.load("splash");
         keys("wait*50");
         Assert.Equal("splash", Host.sceneName);
@@ -349,7 +349,7 @@ public class JobTests : World {
     }
 
     [Fact]
-    public void job17_the_tileset_tools_pad_each_tile_save_a_screenshot_and_sort() {
+    public void the_tileset_tools_pad_each_tile_save_a_screenshot_and_sort() {
         var tex = new Texture2D(32, 16);
         for (int x = 0; x < 32; x++)
             for (int y = 0; y < 16; y++)
