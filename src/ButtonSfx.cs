@@ -34,7 +34,7 @@ public class ButtonSfx : MonoBehaviour, IPointerEnterHandler, ISelectHandler {
 
 		var drop = GetComponent<Dropdown>();
 		if (drop != null) {
-			drop.onValueChanged.AddListener(sfxSubmit2);
+			drop.onValueChanged.AddListener(sfxSubmitDropdown);
 			return;
 		}
 
@@ -43,14 +43,14 @@ public class ButtonSfx : MonoBehaviour, IPointerEnterHandler, ISelectHandler {
 			// Toggles inside a Dropdown play no submit sound. On the first pointer enter they
 			// switch this component off.
 			if (GetComponentInParent<Dropdown>() == null) {
-				tog.onValueChanged.AddListener(sfxSubmit3);
+				tog.onValueChanged.AddListener(sfxSubmitToggle);
 			} else usePointEnter = false;
 			return;
 		}
 
 		var slider = GetComponent<Slider>();
 		if (slider != null) {
-			slider.onValueChanged.AddListener(sfxSelect2);
+			slider.onValueChanged.AddListener(sfxSelectSlider);
 			return;
 		}
 	}
@@ -75,7 +75,7 @@ public class ButtonSfx : MonoBehaviour, IPointerEnterHandler, ISelectHandler {
 		playSfx(buttonStyle.sfxSelect);
 	}
 
-	void sfxSelect2(float f){
+	void sfxSelectSlider(float f){
 		playSfx(buttonStyle.sfxSelect);
 	}
 
@@ -85,12 +85,12 @@ public class ButtonSfx : MonoBehaviour, IPointerEnterHandler, ISelectHandler {
 		tMute = 0.1f;
 	}
 
-	void sfxSubmit2(int i) {
+	void sfxSubmitDropdown(int i) {
 		playSfx(buttonStyle.sfxSubmit);
 		tMute = 0.1f;
 	}
 
-	void sfxSubmit3(bool b) {
+	void sfxSubmitToggle(bool b) {
 		playSfx(buttonStyle.sfxSubmit);
 	}
 
