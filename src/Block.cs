@@ -38,7 +38,7 @@ public class Block : MonoBehaviour {
     private void cair() {
         est = 2;
         enabled = false;
-        // Turns off the collider's effector handling while the block falls.
+        // Hands the collider to its effector while the block falls.
         col.usedByEffector = true;
         rigb.bodyType = RigidbodyType2D.Dynamic;
     }
