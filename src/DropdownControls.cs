@@ -20,8 +20,8 @@ public class DropdownControls : MonoBehaviour
 		dropdown = GetComponent<Dropdown>();
 		dropdown.options = getControlsNames();
 		// value is assigned before the listener is added, so setControl runs only once here.
-		dropdown.value = InputManager.opControler;
-		setControl(InputManager.opControler);
+		dropdown.value = InputManager.opController;
+		setControl(InputManager.opController);
 		dropdown.onValueChanged.AddListener(setControl);
 	}
 
@@ -47,7 +47,7 @@ public class DropdownControls : MonoBehaviour
 	}
 
 	void setControl(int i) {
-		InputManager.opControler = dropdown.value;
+		InputManager.opController = dropdown.value;
 		foreach(GameObject go in controls) {
 			go.SetActive(false);
 		}

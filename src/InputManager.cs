@@ -5,10 +5,10 @@ public class InputManager : MonoBehaviour {
     /// <summary>
     /// 2 forces Xbox mapping, 3 forces the generic mapping, others detect.
     /// </summary>
-    public static int opControler;
+    public static int opController;
 
     static string[] names;
-    public static bool useJoystck = false;
+    public static bool useJoystick = false;
     public static bool containXbox = false;
 
     const float sens = 3;
@@ -21,16 +21,16 @@ public class InputManager : MonoBehaviour {
 
         //verificar se tem joystick conectado.
         names = Input.GetJoystickNames();
-        useJoystck = names.Length > 0;
-        if (useJoystck) {
+        useJoystick = names.Length > 0;
+        if (useJoystick) {
             for (int i = 0; i < names.Length; i++) {
                 if (!string.IsNullOrEmpty(names[i])) {
-                    return useJoystck;
+                    return useJoystick;
                 }
             }
-            useJoystck = false;
+            useJoystick = false;
         }
-        return useJoystck;
+        return useJoystick;
     }
     
     public static bool calcContainXbox() {
@@ -55,9 +55,9 @@ public class InputManager : MonoBehaviour {
         return containXbox;
     }
     
-    public static bool useXboxDefault { get { return opControler != 3; } }
-    public static bool useXbox { get { return opControler == 2; } }
-    public static bool useGen { get { return opControler == 3; } }
+    public static bool useXboxDefault { get { return opController != 3; } }
+    public static bool useXbox { get { return opController == 2; } }
+    public static bool useGen { get { return opController == 3; } }
     
     private static bool getButtonModel(string but) {
         // Xbox axes are tried first unless forced to generic, then the generic axes.

@@ -59,7 +59,7 @@ public class InstanceHide : MonoBehaviour, ItmxObject, ItmxLayer
         {
             return null;
         }
-        var layer = InstanceManager.newOjb(lData.name, parent);
+        var layer = InstanceManager.newObj(lData.name, parent);
         layer.position = new Vector3(lData.offsetx, lData.offsety, InstanceTable.zLayer);
         obj.instanceMap.layers.Add(layer);
         // Find returns null when no hide object has this layer name; the layer then stays shown.

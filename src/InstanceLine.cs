@@ -26,7 +26,7 @@ public class InstanceLine : MonoBehaviour, ItmxObject
         points = new Transform[oData.polyline.values.Length];
         foreach (Vector2 v in oData.polyline.values)
         {
-            var inst = InstanceManager.newOjb("p" + i, transform);
+            var inst = InstanceManager.newObj("p" + i, transform);
             points[i] = inst;
             // Polyline values are offsets from the object origin.
             inst.position = transform.position + new Vector3(v.x, v.y, 0);

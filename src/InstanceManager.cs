@@ -52,7 +52,7 @@ public class InstanceManager : MonoBehaviour {
 		instanceTable.clear();
 		
 		foreach (var objGroup in map.objectGroups) {
-			var parent = newOjb(objGroup.name, instanceMap.transform);
+			var parent = newObj(objGroup.name, instanceMap.transform);
 			if (objGroup.objects == null) continue;
 			foreach (var objData in objGroup.objects) {
 				instanceTable.instantiateObject(this, parent, objData);
@@ -101,7 +101,7 @@ public class InstanceManager : MonoBehaviour {
 		return (tilesets[t].obj as TilesetSprite).sprites[id - tilesets[t].firstgid];
 	}
 	
-	public static Transform newOjb(string name, Transform parent) {
+	public static Transform newObj(string name, Transform parent) {
 		var obj = (new GameObject(name)).transform;
 		obj.parent = parent;
 		return obj;

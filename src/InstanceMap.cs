@@ -17,7 +17,7 @@ public class InstanceMap : MonoBehaviour
     void Start()
     {
         // Pushes the rects collected while the map loaded into the water material.
-        instWater.onInitiLevel(waterRects);
+        instWater.onInitLevel(waterRects);
     }
 
     public void clear()

@@ -70,7 +70,7 @@ public class InstanceTable : ScriptableObject {
 				}
 			} else Debug.LogWarning("* '" + onLayers[i].name + "' não é do tipo ITmxLayer!");
 		}
-		lLayer = InstanceManager.newOjb(lData.name, parent);
+		lLayer = InstanceManager.newObj(lData.name, parent);
 		// The default layer uses the raw offsets and the current depth, and its tiles take their z
 		// from it.
 		lLayer.position = new Vector3(lData.offsetx, lData.offsety, zLayer);

@@ -30,7 +30,7 @@ public class InstanceWater : MonoBehaviour, ItmxObject
         return true;
     }
 
-    public void onInitiLevel(List<Vector4> waterRects)
+    public void onInitLevel(List<Vector4> waterRects)
     {
         // Three shader slots; unused ones are zeroed so a previous level's water is cleared.
         for (int i = 1; i <= 3; i++)

@@ -40,9 +40,9 @@ public class InputTests : World {
     [InlineData("Generic USB Pad", 2, "xbox.Jump", true)]
     [InlineData("Xbox One Controller", 3, "xbox.Jump", false)]
     [InlineData("Xbox One Controller", 3, "gen.Jump", true)]
-    public void pad_buttons_count_by_detected_or_forced_mapping(string pad, int opControler, string button, bool jumps) {
+    public void pad_buttons_count_by_detected_or_forced_mapping(string pad, int opController, string button, bool jumps) {
         Input.joystickNames = new[] { pad };
-        InputManager.opControler = opControler;
+        InputManager.opController = opController;
         Input.set(button, 1);
         Assert.Equal(jumps, InputManager.jumpDown);
     }

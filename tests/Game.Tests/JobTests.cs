@@ -300,7 +300,7 @@ public class JobTests : World {
     public void options_change_save_reset_and_load_again_at_the_next_start() {
         Host.load("splash");
         keys("wait*70 down down submit right down right down down down down down down left");
-        Assert.Equal(0, InputManager.opControler);
+        Assert.Equal(0, InputManager.opController);
         Assert.Equal("Idioma", caption("language"));
         Assert.Equal("Opções", EventSystem.current.GetComponentsInChildren<Text>(true).First(t => t.transform.parent.name == "options").text);
         Assert.Equal(1, QualitySettings.GetQualityLevel());

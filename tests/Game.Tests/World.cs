@@ -20,7 +20,7 @@ public abstract class World : IDisposable {
         set(typeof(SaveGame<SaveSettings>), "_instance", null);
         set(typeof(GameMaster), "singleton", null);
         SaveMaster.currentLevel = 0;
-        InputManager.opControler = 0;
+        InputManager.opController = 0;
         Screen.SetResolution(1280, 720, true);
         QualitySettings.SetQualityLevel(0);
         Program.register();
