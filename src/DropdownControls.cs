@@ -55,7 +55,6 @@ public class DropdownControls : MonoBehaviour
 	}
 
 	public void reset() {
-		Dropdown dropdown = GetComponent<Dropdown>();
 		if(dropdown) dropdown.value = 0;
 	}
 
@@ -75,7 +74,6 @@ public class DropdownControls : MonoBehaviour
 	/// The options are rebuilt when the language changes. OnDestroy removes this listener.
 	/// </summary>
 	void changeLanguage() {
-		Dropdown dropdown = GetComponent<Dropdown>();
 		if(dropdown) dropdown.options = getControlsNames();
 	}
 }
